@@ -121,20 +121,20 @@ namespace DirectoryAnalyzer
                     fStart += lstSweepAngle[i];
 
                     // A long list stops at the bottom edge.
-                    int y = LEGEND_ROW + 5 + i * LEGEND_ROW;
-                    if (y + LEGEND_ROW > Height)
+                    int iTop = LEGEND_ROW + 5 + i * LEGEND_ROW;
+                    if (iTop + LEGEND_ROW > Height)
                         continue;
 
-                    g.FillRectangle(brush, iLegendLeft, y + 4, 10, 10);
+                    g.FillRectangle(brush, iLegendLeft, iTop + 4, 10, 10);
 
                     string strKey = lstData[i].IsFolder ? "folder" : imageListManager.GetKey(lstData[i].Path);
-                    imageListManager.ImageList.Draw(g, iLegendLeft + 14, y + 1,
+                    imageListManager.ImageList.Draw(g, iLegendLeft + 14, iTop + 1,
                         imageListManager.ImageList.Images.IndexOfKey(strKey));
 
                     string strText = Path.GetFileName(lstData[i].Path) + "  "
                         + Math.Round(lstSweepAngle[i] / 3.6, 1) + "%";
                     TextRenderer.DrawText(g, strText, Font,
-                        new Rectangle(iLegendLeft + 34, y, Width - iLegendLeft - 34, LEGEND_ROW), ForeColor,
+                        new Rectangle(iLegendLeft + 34, iTop, Width - iLegendLeft - 34, LEGEND_ROW), ForeColor,
                         TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
                 }
             }
