@@ -239,7 +239,15 @@ namespace DirectoryAnalyzer
                 iCount_Folders++;
                 backgroundWorker1.ReportProgress(0, dirSub.FullName);
 
-                lFileTotalSize += GetDirectorySize(dirSub);
+                try
+                {
+                    lFileTotalSize += GetDirectorySize(dirSub);
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    // A nested folder that may not be read adds nothing; the rest of its parent
+                    // still counts.
+                }
             }
 
             return lFileTotalSize;

@@ -221,16 +221,20 @@ namespace DirectoryAnalyzer.Tests
         {
             MakeFile(Path.Combine("ok", "a.txt"), 10);
             string strLocked = Path.Combine(strRoot, "locked");
+            string strLockedInOk = Path.Combine(strRoot, "ok", "locked");
             Directory.CreateDirectory(strLocked);
+            Directory.CreateDirectory(strLockedInOk);
             chmod(strLocked, 0);
+            chmod(strLockedInOk, 0);
             // Root reads any folder, so the scans run as nobody (the effective user of the whole
-            // process) and the folder is made readable again before it is deleted. The display is
-            // opened first, while its authority file can still be read.
+            // process) and the folders are made readable again before they are deleted. The
+            // display is opened first, while its authority file can still be read.
             new Control().Dispose();
             int iEuid = geteuid();
             seteuid(65534);
             try
             {
+                // A locked folder inside "ok" adds nothing, but "ok" itself still counts.
                 DirectoryAnalyzerForm form = Open(new[] { strRoot });
                 Assert.Equal(new[] { "ok|10 bytes (10 bytes )|100%" }, Rows(form));
 
@@ -243,6 +247,7 @@ namespace DirectoryAnalyzer.Tests
             {
                 seteuid(iEuid);
                 chmod(strLocked, 0x1ED); // 0755
+                chmod(strLockedInOk, 0x1ED);
             }
         }
 
