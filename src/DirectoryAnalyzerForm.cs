@@ -459,6 +459,8 @@ namespace DirectoryAnalyzer
                 ListViewItem lvi = listView1.SelectedItems[0];
                 if (lvi.ImageKey == "folder")
                 {
+                    // A right-click on a file may have left these disabled.
+                    analyzeToolStripMenuItem.Enabled = openToolStripMenuItem.Enabled = true;
                     lviRightClicked = lvi;
                     contextMenuStrip1.Show(listView1.PointToScreen(new Point(lvi.Bounds.Left, lvi.Bounds.Bottom)));
                     return;
