@@ -131,7 +131,7 @@ namespace DirectoryAnalyzer
         /// out, but an exception from the root's own GetFiles or GetDirectories reaches
         /// RunWorkerCompleted as an error.
         /// </summary>
-        List<SizeAndPath> GetDirecotryData(DirectoryInfo diRoot)
+        List<SizeAndPath> GetDirectoryData(DirectoryInfo diRoot)
         {
             List<SizeAndPath> lstSizeAndPath = new List<SizeAndPath>();
 
@@ -310,7 +310,7 @@ namespace DirectoryAnalyzer
 
         void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            e.Result = GetDirecotryData((DirectoryInfo)e.Argument);
+            e.Result = GetDirectoryData((DirectoryInfo)e.Argument);
 
             // Marks the run cancelled so the partial list returned after an abort is never drawn.
             if (backgroundWorker1.CancellationPending)
