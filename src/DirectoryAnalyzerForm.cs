@@ -174,8 +174,6 @@ namespace DirectoryAnalyzer
                 }
             }
 
-
-
             return lstSizeAndPath;
         }
 
@@ -498,11 +496,9 @@ namespace DirectoryAnalyzer
             // Clipboard text is the quoted root path, then one tab-separated line per item in the
             // current list order.
             sb.Append('\"' + strDirectoryPath + "\"\r\n");
-            string s = "\t";
             foreach (ListViewItem lvi in listView1.Items)
             {
-                SizeAndPath sap = (SizeAndPath)lvi.Tag;
-                sb.Append(lvi.Text).Append(s).Append(lvi.SubItems[1].Text).Append(s).Append(lvi.SubItems[2].Text + "\r\n");
+                sb.Append(lvi.Text).Append('\t').Append(lvi.SubItems[1].Text).Append('\t').Append(lvi.SubItems[2].Text + "\r\n");
             }
             try
             {
