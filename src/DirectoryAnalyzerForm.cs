@@ -340,10 +340,10 @@ namespace DirectoryAnalyzer
 
         void backgroundWorker1_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            // The bar only shows activity: one step per report, wrapping at its Maximum of 1000.
+            // The bar only shows activity: one step per report, wrapping at its Maximum.
             // The percentage passed to ReportProgress is always 0 and is ignored.
             progressBar1.Increment(1);
-            if (progressBar1.Value == 1000)
+            if (progressBar1.Value == progressBar1.Maximum)
                 progressBar1.Value = 0;
 
             // The worker thread keeps writing this counter, so the shown value can lag a little.
